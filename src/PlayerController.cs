@@ -390,6 +390,8 @@ public class PlayerController : MonoBehaviour
 	public void UpdateScore()
 	{
 		HighScore = HighScore + 100; 
+		
+		SetCountText ();
 	}
 	
 	/// <summary>
