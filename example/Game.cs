@@ -178,8 +178,9 @@ public static class Game
 				continue;
 			if (go.GetComponent<SenpaiBehavior> () != null)
 				senpai.Add (go.name + " " + go.transform.position);
+			Animator animator = go.GetComponent<Animator> ();
 			foreach (string flag in Flags)
-				if (go.GetComponent<Animator> () != null && go.GetComponent<Animator> ().GetBool (flag))
+				if (animator != null && animator.GetBool (flag))
 					flags.Add (go.name + "." + flag);
 			if (Shown.Contains (go.name))
 				shown.Add (go.name);

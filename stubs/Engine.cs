@@ -72,16 +72,9 @@ namespace UnityEngine
 			int before = Scene.Count;
 			Application.loadedLevelName = level;
 			BuildLevel (level);
-			Awake (Scene.GetRange (before, Scene.Count - before));
+			Call (Scene.GetRange (before, Scene.Count - before), "Awake");
 			if (announce)
-				Call ("OnLevelWasLoaded", Array.IndexOf (Levels, level));
-		}
-		
-		internal static void Awake (IEnumerable<GameObject> objects)
-		{
-			foreach (MonoBehaviour script in Scripts (objects))
-				if (script)
-					Send (script, "Awake", null);
+				Call (Scene, "OnLevelWasLoaded", Array.IndexOf (Levels, level));
 		}
 		
 		/// <summary>
@@ -100,12 +93,12 @@ namespace UnityEngine
 					Send (script, "Start", null);
 				}
 			}
-			Call ("FixedUpdate", null);
+			Call (Scene, "FixedUpdate");
 			foreach (GameObject go in Scene.ToArray ())
 				if (go && go.activeInHierarchy)
 					foreach (Component component in go.components.ToArray ())
 						component.Step ();
-			Call ("Update", null);
+			Call (Scene, "Update");
 			foreach (Routine routine in routines.ToArray ())
 			{
 				routines.Remove (routine);
@@ -114,7 +107,7 @@ namespace UnityEngine
 				else if (routine.Owner)
 					routines.Add (routine);
 			}
-			Call ("LateUpdate", null);
+			Call (Scene, "LateUpdate");
 		}
 		
 		internal static void Resume (MonoBehaviour owner, IEnumerator body)
@@ -125,9 +118,12 @@ namespace UnityEngine
 			routines.Add (new Routine { Owner = owner, Body = body, Due = Time.time + (wait == null ? 0 : wait.seconds) });
 		}
 		
-		static void Call (string message, object value)
+		/// <summary>
+		/// Sends the message to every live script of the objects, skipping those destroyed on the way.
+		/// </summary>
+		internal static void Call (IEnumerable<GameObject> objects, string message, object value = null)
 		{
-			foreach (MonoBehaviour script in Scripts (Scene))
+			foreach (MonoBehaviour script in Scripts (objects))
 				if (script)
 					Send (script, message, value);
 		}

@@ -79,7 +79,7 @@ namespace UnityEngine
 				clone.gameObject = copy;
 				copy.components.Add (clone);
 			}
-			Engine.Awake (new[] { copy });
+			Engine.Call (new[] { copy }, "Awake");
 			return copy;
 		}
 	}
@@ -326,7 +326,7 @@ namespace UnityEngine
 		
 		internal override void Step ()
 		{
-			if (!going || !enabled)
+			if (!going)
 				return;
 			Vector3 way = destination - transform.position;
 			float distance = Vector3.Distance (destination, transform.position);
