@@ -30,8 +30,9 @@ public class CameraController : MonoBehaviour {
 
 	void Start ()
 	{
-		// The offset is captured once, so the scene's starting placement sets the follow distance.
-		offset = target.transform.position - transform.position;
+		// The offset is captured once, in the target's unturned frame, so the scene's starting placement
+		// sets the follow distance whatever way the target faces.
+		offset = Quaternion.Inverse (Quaternion.Euler (0, target.transform.eulerAngles.y, 0)) * (target.transform.position - transform.position);
 	}
 	
 	// Update is called once per frame

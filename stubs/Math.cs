@@ -85,7 +85,7 @@ namespace UnityEngine
 			return Euler (euler.x, euler.y, euler.z);
 		}
 		
-		internal static Quaternion Inverse (Quaternion q)
+		public static Quaternion Inverse (Quaternion q)
 		{
 			return new Quaternion { N = Numerics.Quaternion.Inverse (q.N) };
 		}

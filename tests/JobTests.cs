@@ -64,6 +64,11 @@ public class JobTests
 		Assert.Contains ("Player.Speed", Words (state, "flags"));
 		state = Run ("stick 1 0", "wait 0.2");
 		Assert.Contains ("player: (10.00, 1.00, -1.00) yaw 30.0; camera: (7.00, 4.00, -6.20)", state);
+		
+		// A camera that starts behind a player already turned stays where it was placed.
+		Run ("release");
+		CameraController.Camera_1.gameObject.SendMessage ("Start");
+		Assert.Contains ("yaw 30.0; camera: (7.00, 4.00, -6.20)", Run ("wait 0.02"));
 	}
 	
 	[Fact]
