@@ -504,7 +504,7 @@ public class PlayerController : MonoBehaviour
 	void SpawnBlood()
 	{
 
-		Rigidbody Bloody = Instantiate(Blood, Bloodspawn.position, Bloodspawn.rotation) as Rigidbody;
+		Instantiate(Blood, Bloodspawn.position, Bloodspawn.rotation);
 		
 	}
 	
