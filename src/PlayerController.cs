@@ -157,11 +157,6 @@ public class PlayerController : MonoBehaviour
 		ClosePanelStatus ();
 		
 	
-		int PlayerWeaponCheck = PlayerPrefs.GetInt ("PlayerWeapon");
-		
-		
-		int WeddingItemCheck = PlayerPrefs.GetInt ("WeddingPoints_1");
-		
 		
 		SavedHighScore = PlayerPrefs.GetInt("HighScore");
 		
