@@ -288,7 +288,7 @@ public class PlayerController : MonoBehaviour
 	/// <summary>
 	/// Same rule as SenpaiStatus, but it never touches SenpaiSlave.
 	/// </summary>
-	void SenpaiStatus_1()
+	void SenpaiPetStatus()
 	{
 		SenpaiPet = GameObject.Find ("SenpaiPet");
 		
@@ -1053,7 +1053,7 @@ public class PlayerController : MonoBehaviour
 			InteractButton.SetActive (false);
 			
 			transform.position = new Vector3 (-5, 1, 17);
-			SenpaiStatus_1 ();
+			SenpaiPetStatus ();
 			
 			partickle.SetActive (false);
 		}
@@ -1072,7 +1072,7 @@ public class PlayerController : MonoBehaviour
 			InteractButton.SetActive (false);
 			
 			transform.position = new Vector3 (-3, 1, -28);
-			SenpaiStatus_1 ();
+			SenpaiPetStatus ();
 			
 			partickle.SetActive (false);
 			
@@ -1095,7 +1095,7 @@ public class PlayerController : MonoBehaviour
 			
 			transform.position = new Vector3 (-6, 2, 7);
 			
-			SenpaiStatus_1 ();
+			SenpaiPetStatus ();
 			
 			partickle.SetActive (false);
 		}
